@@ -135,11 +135,13 @@ namespace WebApplication
 			return queryResult;
 		}
 
+		[WebMethod]
 		public override ExecuteResult DeleteOrder(Dictionary<string, object> item)
 		{
 			return base.DeleteOrder(item);
 		}
 		
+		[WebMethod]
 		public override ExecuteResult DeleteEmployee(Dictionary<string, object> item)
 		{
 			return base.DeleteEmployee(item);

@@ -9,7 +9,7 @@ using ALinq;
 using ALinq.SqlClient;
 using ALinq.Mapping;
 using System.IO;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Diagnostics;
 using System.Data.Common;
 using System.Web.Script.Services;
@@ -152,7 +152,7 @@ namespace JData.Services
                         var types = member.Type.GetGenericArguments();
                         Debug.Assert(types.Length == 1);
                         Debug.Assert(item[key] is Array);
-                        foreach (Dictionary<string, object> o in (object[])item[key])
+                        foreach (Dictionary<string, object> o in (System.Collections.IEnumerable)item[key])
                             totalAffected += Update(db, types[0], o);
                     }
                     else
@@ -366,7 +366,7 @@ namespace JData.Services
                     var types = member.Type.GetGenericArguments();
                     Debug.Assert(types.Length == 1);
                     Debug.Assert(item[key] is Array);
-                    foreach (Dictionary<string, object> o in (object[])item[key])
+                    foreach (Dictionary<string, object> o in (System.Collections.IEnumerable)item[key])
                     {
                         Debug.Assert(a.ThisKey.Count == a.OtherKey.Count);
                         for (int i = 0; i < a.ThisKey.Count; i++)
