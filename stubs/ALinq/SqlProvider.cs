@@ -153,16 +153,18 @@ namespace ALinq.SqlClient
             protected override Expression VisitMember(MemberExpression node)
             {
                 var expression = Visit(node.Expression);
+                if (node.Member.IsDefined(typeof(AssociationAttribute), true))
+                {
+                    var association = context.Mapping.GetMetaType(node.Member.DeclaringType).GetDataMember(node.Member).Association;
+                    var lookup = node.Type == association.OtherType ? "One" : "Many";
+                    var method = typeof(Rewriter).GetMethod(lookup, BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(association.OtherType);
+                    return Expression.Call(method, expression, Expression.Constant(association), Expression.Constant(Rows(association.OtherType)));
+                }
                 var call = expression as MethodCallExpression;
-                if (call != null && call.Method.Name == "One" && !node.Member.IsDefined(typeof(AssociationAttribute), true))
+                if (call != null && call.Method.Name == "One")
                     // a column of a missing related row reads as its default, where a SQL outer join gives null
                     return Expression.Condition(Expression.Equal(call, Expression.Constant(null, call.Type)), Expression.Default(node.Type), node.Update(call));
-                if (!node.Member.IsDefined(typeof(AssociationAttribute), true))
-                    return node.Update(expression);
-                var association = context.Mapping.GetMetaType(node.Member.DeclaringType).GetDataMember(node.Member).Association;
-                var lookup = node.Type == association.OtherType ? "One" : "Many";
-                var method = typeof(Rewriter).GetMethod(lookup, BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(association.OtherType);
-                return Expression.Call(method, expression, Expression.Constant(association), Expression.Constant(Rows(association.OtherType)));
+                return node.Update(expression);
             }
 
             static T One<T>(object entity, MetaAssociation association, List<T> rows)
