@@ -1,6 +1,6 @@
 // Stand-in for ALinq's DataContext, Table<T>, EntitySet<T> and EntityRef<T> (ALinq, a commercial
 // ORM, is not available here), written from the callers in this project. Queries load the rows of
-// their tables and run the LINQ operators on them in memory (see SqlClient/SqlProvider.cs).
+// their tables and run the LINQ operators on them in memory (see SqlProvider.cs, namespace ALinq.SqlClient).
 using System;
 using System.Collections;
 using System.Collections.Generic;
