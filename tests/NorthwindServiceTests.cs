@@ -82,6 +82,7 @@ namespace Tests
             Assert.Equal(0, invalid.AffectedRowCount);
             Assert.Equal("Please enter a value less than or equal to 2.", Field(invalid.Message, "Freight"));
             Assert.Equal("Please enter no more than 5 characters.", Field(invalid.Message, "ShipName"));
+            Assert.Equal(0, service.UpdateOrderWithValidate(Item("Freight", 2.4, "ShipName", "Reims")).AffectedRowCount);
             Assert.Equal(1, service.UpdateOrderWithValidate(Item("Freight", 2, "ShipName", "Reims")).AffectedRowCount);
         }
 

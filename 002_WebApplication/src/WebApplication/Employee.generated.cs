@@ -205,7 +205,7 @@ namespace WebApplication {
 			}
 		}
 		
-		[global::ALinq.Mapping.ColumnAttribute(Name="Notes", UpdateCheck = UpdateCheck.Never, DbType="WChar(10)")]
+		[global::ALinq.Mapping.ColumnAttribute(Name="Notes", UpdateCheck = UpdateCheck.Never, DbType="WChar")]
 		public string Notes {
 			get {
 				return this._Notes;

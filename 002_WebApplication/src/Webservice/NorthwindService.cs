@@ -16,7 +16,7 @@ namespace WebApplication
 			string freightError = null;
 			string shipNameError = null;
 			
-			int freight = Convert.ToInt32(item["Freight"]);
+			float freight = Convert.ToSingle(item["Freight"]);
 			string shipName = Convert.ToString(item["ShipName"]);
 
 			if (freight > 2)
