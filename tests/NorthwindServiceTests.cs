@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    // Runs on the rows of 002_WebApplication/App_Data/Northwind.sql, which `./run test` loads afresh;
+    // Runs on the rows of WebApplication/App_Data/Northwind.sql, which `./run test` loads afresh;
     // the HTTP tests call the site that it starts at NORTHWIND_URL.
     public class NorthwindServiceTests
     {
