@@ -64,7 +64,7 @@ namespace WebApplication
 		[WebMethod]
 		public QueryResult GetOrderReport()
 		{
-			string[] monthProperties = new string[] {"JAN", "FEB", "MAR", "APR", "MAY", "JUN", "JUL", "AUG", "SEP", "OCT", "NOV", "DEC"};
+			string[] monthFields = new string[] {"JAN", "FEB", "MAR", "APR", "MAY", "JUN", "JUL", "AUG", "SEP", "OCT", "NOV", "DEC"};
 
 			NorthwindDatabase dataContext = new NorthwindDatabase();
 
@@ -96,7 +96,7 @@ namespace WebApplication
 					EmployeeName = dataRow.FirstName + " " + dataRow.LastName
 				};
 					
-				for (int i = 0; i < monthProperties.Length; i++)
+				for (int i = 0; i < monthFields.Length; i++)
 				{
 					int count = 0;
 					var order = orderArray.Where(o => o.EmployeeID == dataItem.EmployeeID && o.Month == i + 1).SingleOrDefault();
@@ -104,23 +104,21 @@ namespace WebApplication
 					if (order != null)
 						count = order.Count;
 						
-					System.Reflection.FieldInfo pii = typeof(DataItem).GetField(monthProperties[i]);
-					pii.SetValue(dataItem, count);
+					typeof(DataItem).GetField(monthFields[i]).SetValue(dataItem, count);
 				}
 				
 				dataItems.Add(dataItem);
 			}
 			
-			QueryResult queryResult = new QueryResult {Items = dataItems.ToArray()};
-			return queryResult;
+			return new QueryResult {Items = dataItems.ToArray()};
 		}
 		
 		[WebMethod]
 		public QueryResult GetEmployeeReport()
 		{
 			NorthwindDatabase dataContext = new NorthwindDatabase();
-			var orders = dataContext.Employees.OrderBy(o => o.ReportsTo);
-			var orders2 = orders.Select(o => new  
+			var employees = dataContext.Employees.OrderBy(o => o.ReportsTo);
+			var reportItems = employees.Select(o => new  
 			{
 				ResponseTo = o.Employee1 == null ? " " : String.Format("{0} {1}", o.Employee1.FirstName, o.Employee1.LastName),
 				EmployeeID = o.EmployeeID,
@@ -131,8 +129,7 @@ namespace WebApplication
 				City = o.City
 			});
 		
-			QueryResult queryResult = new QueryResult {Items = orders2.ToArray()};
-			return queryResult;
+			return new QueryResult {Items = reportItems.ToArray()};
 		}
 
 		[WebMethod]
