@@ -33,9 +33,7 @@ namespace WebApplication
 		[WebMethod]
 		public virtual ExecuteResult InsertOrder(Dictionary<string, object> item)
 		{
-			ExecuteResult executeResult = Insert<Order>(item);
-			
-			return executeResult;
+			return Insert<Order>(item);
 		}
 
 		[WebMethod]
@@ -59,9 +57,7 @@ namespace WebApplication
 		[WebMethod]
 		public virtual ExecuteResult InsertOrderDetail(Dictionary<string, object> item)
 		{
-			ExecuteResult executeResult = Insert<OrderDetail>(item);
-			
-			return executeResult;
+			return Insert<OrderDetail>(item);
 		}
 
 		[WebMethod]
@@ -169,9 +165,7 @@ namespace WebApplication
 		[WebMethod]
 		public virtual ExecuteResult InsertCustomer(Dictionary<string, object> item)
 		{
-			ExecuteResult executeResult = Insert<Customer>(item);
-
-			return executeResult;
+			return Insert<Customer>(item);
 		}
 	}
 }
