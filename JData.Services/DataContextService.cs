@@ -132,10 +132,8 @@ namespace JData.Services
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("Update " + mt.Table.TableName);
             sb.Append("Set ");
-            int index = 0;
             foreach (var key in item.Keys)
             {
-                index++;
                 MemberInfo mi = members.SingleOrDefault(o => o.Name == key);
                 if (mi == null)
                     continue;
